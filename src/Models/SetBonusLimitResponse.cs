@@ -1,0 +1,6 @@
+namespace Clients.EvbeNor.Models
+{
+    public class SetBonusLimitResponse : ResponseBase
+    {
+    }
+}
