@@ -3,26 +3,14 @@ using System.Diagnostics;
 using System.Linq;
 using System.Net;
 using System.Threading.Tasks;
-using Clients.EvbeNor.Interfaces;
 using Polly;
 using RestSharp;
-using RestSharp.Serializers.NewtonsoftJson;
 using Serilog;
 
 namespace Clients.EvbeNor.Extensions
 {
     public static class RestClientExtensions
     {
-        /// <summary>
-        /// A client of the back end: Newtonsoft JSON, and the token as a default header, so it is never logged.
-        /// </summary>
-        internal static RestClient CreateRestClient(this IEvbeNorSettings settings)
-        {
-            var client = new RestClient(settings.BaseUri).UseNewtonsoftJson();
-            client.AddDefaultHeader("Authorization", settings.AuthToken);
-            return client;
-        }
-
         /// <summary>
         /// Logs one finished call: errors at Error level, successes at Information with the request
         /// and response details.
