@@ -1,7 +1,5 @@
-using RestSharp;
 using System;
 using System.IO;
-using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 
@@ -16,7 +14,7 @@ namespace Clients.EvbeNor.Helpers
             {
                 byte[] text = Encoding.UTF8.GetBytes(value);
 
-                aes.Key = Encoding.UTF8.GetBytes(password); ;
+                aes.Key = Encoding.UTF8.GetBytes(password);
                 aes.IV = Encoding.UTF8.GetBytes(iv);
 
                 // Create an encryptor to perform the stream transform.

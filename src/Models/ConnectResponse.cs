@@ -1,6 +1,5 @@
 using Clients.EvbeNor.Helpers;
 using Newtonsoft.Json;
-using RestSharp;
 using System;
 
 namespace Clients.EvbeNor.Models
