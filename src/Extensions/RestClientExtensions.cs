@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.Linq;
-using System.Net;
 using System.Threading.Tasks;
 using Polly;
 using RestSharp;
@@ -21,9 +20,9 @@ namespace Clients.EvbeNor.Extensions
             try
             {
                 var uri = request.Resource;
-                var body = request.Parameters?.Where(i => i.Type == ParameterType.GetOrPost).Select(item => (item.Name, (object)item.Value));
+                var body = request.Parameters?.Where(i => i.Type == ParameterType.GetOrPost).Select(item => (item.Name, item.Value));
                 // The list is named query but holds header parameters, not query-string ones.
-                var query = request.Parameters?.Where(i => i.Type == ParameterType.HttpHeader).Select(item => (item.Name, (object)item.Value));
+                var query = request.Parameters?.Where(i => i.Type == ParameterType.HttpHeader).Select(item => (item.Name, item.Value));
                 var req = new { uri, body, query };
                 var res = new { stopwatch.Elapsed, response?.StatusCode, response?.ErrorMessage, response?.ResponseUri };
 
@@ -75,10 +74,9 @@ namespace Clients.EvbeNor.Extensions
             {
                 // A thrown exception becomes a response with StatusCode 0, which the SafeExecute
                 // policies treat as retryable.
-                var r = new RestResponse<T> { ErrorException = e, ErrorMessage = e.Message };
-                response = r;
+                response = new RestResponse<T> { ErrorException = e, ErrorMessage = e.Message };
 
-                return r;
+                return response;
             }
             finally
             {                
@@ -106,10 +104,9 @@ namespace Clients.EvbeNor.Extensions
             }
             catch (Exception e)
             {
-                var r = new RestResponse { ErrorException = e, ErrorMessage = e.Message };
-                response = r;
+                response = new RestResponse { ErrorException = e, ErrorMessage = e.Message };
 
-                return r;
+                return response;
             }
             finally
             {                
