@@ -55,15 +55,15 @@ namespace Clients.EvbeNor.Helpers
                 using (ICryptoTransform decryptor = aes.CreateDecryptor(aes.Key, aes.IV))
                 {
                     // Create the streams used for decryption.
-                    using (MemoryStream msEncrypt = new MemoryStream(cipherText))
+                    using (MemoryStream msDecrypt = new MemoryStream(cipherText))
                     {
-                        using (CryptoStream csEncrypt = new CryptoStream(msEncrypt, decryptor, CryptoStreamMode.Read))
+                        using (CryptoStream csDecrypt = new CryptoStream(msDecrypt, decryptor, CryptoStreamMode.Read))
                         {
-                            using (StreamReader srEncrypt = new StreamReader(csEncrypt))
+                            using (StreamReader srDecrypt = new StreamReader(csDecrypt))
                             {
                                 // Read the decrypted bytes from the decrypting stream
                                 // and place them in a string.
-                                plainText = srEncrypt.ReadToEnd();
+                                plainText = srDecrypt.ReadToEnd();
                             }
                         }
                     }
